@@ -62,11 +62,7 @@ public class CopterTests {
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(GameScene.explodeSource.isPlaying);
 		Assert.False(GameScene.heliSource.isPlaying);
-		Assert.True(Play.Shown("PopupScore"));
-		Assert.StartsWith("¡Uy! Casi lo consigues Presidente", Play.Text("t_quiz-result"));
-		Assert.Equal("0", Play.Text("t_quiz-puntuacion-numero"));
-		Assert.Equal("0", PlayerPrefsManager.getPlayerPrefs("game4B"));
-		Assert.Equal("30", PlayerPrefsManager.getPlayerPrefs("totalCoins"));
+		Play.AssertResult(false, "game4B", "30");
 
 		Play.Run("click b_reiniciar", "click b_jugar", "down PressArea", "up PressArea", "wait 1");
 		Assert.Equal("Puntuación 1", Play.Text("t_score"));
@@ -126,11 +122,7 @@ public class CopterTests {
 		Assert.Equal("Puntuación 100", Play.Text("t_score"));
 		Steer(() => -10, 3);
 
-		Assert.StartsWith("¡Muy bien Presidente", Play.Text("t_quiz-result"));
-		Assert.Equal("50", Play.Text("t_quiz-puntuacion-numero"));
-		Assert.Equal("80", PlayerPrefsManager.getPlayerPrefs("totalCoins"));
-		Assert.Equal("1", PlayerPrefsManager.getPlayerPrefs("game6B"));
-		Assert.Equal(0.65f, Play.Get<Image>("b_reiniciar").color.a);
+		Play.AssertResult(true, "game6B", "80");
 		Play.Run("click b_reiniciar");
 		Assert.True(GameScene.gameOver);
 		Play.Run("click b_salir", "click b_perfil");

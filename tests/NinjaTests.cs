@@ -68,10 +68,7 @@ public class NinjaTests {
 		}
 		Assert.Equal("0 s.", Play.Text("t_time"));
 		Assert.True(Play.Shown("Background"));
-		Assert.StartsWith("¡Uy! Casi lo consigues Presidente", Play.Text("t_quiz-result"));
-		Assert.Equal("0", Play.Text("t_quiz-puntuacion-numero"));
-		Assert.Equal("0", PlayerPrefsManager.getPlayerPrefs("game5B"));
-		Assert.Equal("30", PlayerPrefsManager.getPlayerPrefs("totalCoins"));
+		Play.AssertResult(false, "game5B", "30");
 		Play.Run("wait 1.6");
 		Assert.Empty(Up());
 		Play.Run("wait 1");
@@ -93,12 +90,7 @@ public class NinjaTests {
 		Play.Run("click b_comenzar");
 		HitAllUntilTheEnd();
 		Assert.True(MenuScene.scoreNum >= 60);
-		Assert.StartsWith("¡Muy bien Presidente", Play.Text("t_quiz-result"));
-		Assert.Equal("50", Play.Text("t_quiz-puntuacion-numero"));
-		Assert.Equal("80", PlayerPrefsManager.getPlayerPrefs("totalCoins"));
-		Assert.Equal("1", PlayerPrefsManager.getPlayerPrefs("game5B"));
-		Assert.Equal(0.65f, Play.Get<Image>("b_reiniciar").color.a);
-		Assert.False(Play.Get<Button>("b_reiniciar").interactable);
+		Play.AssertResult(true, "game5B", "80");
 	}
 
 	[Fact]

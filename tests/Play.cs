@@ -47,4 +47,15 @@ static class Play {
 	public static bool Shown(string path) {
 		return Get<CanvasGroup>(path).alpha == 1;
 	}
+
+	/// <summary>The result popup and the prefs after a round: a win pays 50, marks the game done and dims Reiniciar.</summary>
+	public static void AssertResult(bool won, string gameKey, string totalCoins) {
+		Assert.True(Shown("PopupScore"));
+		Assert.StartsWith(won ? "¡Muy bien Presidente" : "¡Uy! Casi lo consigues Presidente", Text("t_quiz-result"));
+		Assert.Equal(won ? "50" : "0", Text("t_quiz-puntuacion-numero"));
+		Assert.Equal(won ? "1" : "0", PlayerPrefsManager.getPlayerPrefs(gameKey));
+		Assert.Equal(totalCoins, PlayerPrefsManager.getPlayerPrefs("totalCoins"));
+		Assert.Equal(won, !Get<Button>("b_reiniciar").interactable);
+		Assert.Equal(won ? 0.65f : 1, Get<Image>("b_reiniciar").color.a);
+	}
 }

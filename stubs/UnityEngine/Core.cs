@@ -72,7 +72,7 @@ namespace UnityEngine {
 
 		/// <summary>From min to max, both included.</summary>
 		public static float Range(float min, float max) {
-			return min + (float)generator.NextDouble() * (max - min);
+			return min + generator.Next(0, (1 << 24) + 1) / (float)(1 << 24) * (max - min);
 		}
 	}
 

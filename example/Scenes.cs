@@ -38,7 +38,7 @@ public static class Scenes {
 			CanvasGroup popup = Group("ImagePopupMision-" + i, popups.transform, false);
 			MakeButton("b_Minijuego-" + i, popup.transform, "Minijuego", null);
 			MakeButton("b_GameQuiz-" + i, popup.transform, "Quiz", null);
-			Button sector = MakeButton("b_sector-" + i, map.transform, Scenes.sectors[i - 1], null);
+			Button sector = MakeButton("b_sector-" + i, map.transform, sectors[i - 1], null);
 			MissionButtonClick mission = sector.gameObject.AddComponent<MissionButtonClick>();
 			mission.index = i;
 			mission.imagePopupCanvasGroup = popup;

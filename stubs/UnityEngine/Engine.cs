@@ -39,10 +39,6 @@ namespace UnityEngine {
 			return scenes.FindIndex(s => s.name == name);
 		}
 
-		public static string SceneName(int index) {
-			return scenes[index].name;
-		}
-
 		/// <summary>Destroys every scene object, builds scene index anew and wakes its scripts.</summary>
 		public static void Load(int index) {
 			foreach (GameObject go in objects.ToArray()) {

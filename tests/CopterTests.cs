@@ -68,10 +68,7 @@ public class CopterTests {
 		Assert.Equal("Puntuación 1", Play.Text("t_score"));
 		Play.Run("wait 1");
 		Assert.True(GameScene.gameOver);
-		Text salir = Play.Get<Text>("b_salir/Text");
-		Play.Run("click b_salir");
-		Assert.Equal("Cargando", salir.text);
-		Assert.Equal(0, Application.loadedLevel);
+		Play.AssertWayOut("b_salir");
 	}
 
 	[Fact]

@@ -78,10 +78,7 @@ public class NinjaTests {
 		Assert.Equal(0, MenuScene.scoreNum);
 		Assert.True(Play.Shown("PopupBeforeGame"));
 		Assert.False(Play.Shown("PopupScore"));
-		Text salir = Play.Get<Text>("b_salir/Text");
-		Play.Run("click b_salir-antes");
-		Assert.Equal("Cargando", salir.text);
-		Assert.Equal(0, Application.loadedLevel);
+		Play.AssertWayOut("b_salir-antes");
 	}
 
 	[Fact]

@@ -58,4 +58,12 @@ static class Play {
 		Assert.Equal(won, !Get<Button>("b_reiniciar").interactable);
 		Assert.Equal(won ? 0.65f : 1, Get<Image>("b_reiniciar").color.a);
 	}
+
+	/// <summary>The way out shows "Cargando" and loads the city map.</summary>
+	public static void AssertWayOut(string button) {
+		Text salir = Get<Text>("b_salir/Text");
+		Run("click " + button);
+		Assert.Equal("Cargando", salir.text);
+		Assert.Equal(0, Application.loadedLevel);
+	}
 }

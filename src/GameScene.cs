@@ -275,7 +275,7 @@ public class GameScene : MonoBehaviour {
                     // After a win the restart button is dimmed and disabled.
                     if (scoreNum >= _minScoreToWin)
                     {
-                        child.GetComponent<Image>().color = new Color(200f, 200f, 200f, 0.65f);
+                        child.GetComponent<Image>().color = new Color(200f/255f, 200f/255f, 200f/255f, 0.65f);
                         child.GetComponent<Button>().interactable = false;
                     }
                 }

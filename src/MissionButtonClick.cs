@@ -23,16 +23,16 @@ public class MissionButtonClick : MonoBehaviour
 		{	
 			// A stored "1" under "game{index}B" marks the mini-game as done and "A" marks the
 			// quiz; any other value, including none, leaves the button usable.
-			if(allTransform.name.StartsWith("b_Minijuego-") && PlayerPrefsManager.getPlayerPrefs("game"+index+"B") == "1")
+			if(allTransform.name.StartsWith("b_Minijuego-"+index) && PlayerPrefsManager.getPlayerPrefs("game"+index+"B") == "1")
 			{
 				allTransform.GetComponentInChildren<UnityEngine.UI.Text>().text = "Juego";
-				allTransform.GetComponent<UnityEngine.UI.Image>().color = new Color(200, 200, 200, 0.65f);
+				allTransform.GetComponent<UnityEngine.UI.Image>().color = new Color(200/255f, 200/255f, 200/255f, 0.65f);
 				allTransform.GetComponent<UnityEngine.UI.Selectable>().interactable = false;
 			}
 
-			if(allTransform.name.StartsWith("b_GameQuiz-") && PlayerPrefsManager.getPlayerPrefs("game"+index+"A") == "1")
+			if(allTransform.name.StartsWith("b_GameQuiz-"+index) && PlayerPrefsManager.getPlayerPrefs("game"+index+"A") == "1")
 			{
-				allTransform.GetComponent<UnityEngine.UI.Image>().color = new Color(200, 200, 200, 0.65f);
+				allTransform.GetComponent<UnityEngine.UI.Image>().color = new Color(200/255f, 200/255f, 200/255f, 0.65f);
 				allTransform.GetComponent<UnityEngine.UI.Selectable>().interactable = false;
 			}
 		}
@@ -50,7 +50,7 @@ public class MissionButtonClick : MonoBehaviour
 				if(allTransform.name.StartsWith("b_Minijuego-"+i_index.ToString()))
 				{
 					allTransform.GetComponentInChildren<UnityEngine.UI.Text>().text = "Juego";
-					allTransform.GetComponent<UnityEngine.UI.Image>().color = new Color(200, 200, 200, 0.65f);
+					allTransform.GetComponent<UnityEngine.UI.Image>().color = new Color(200/255f, 200/255f, 200/255f, 0.65f);
 					allTransform.GetComponent<UnityEngine.UI.Selectable>().interactable = false;
 				}
 			}
@@ -63,7 +63,7 @@ public class MissionButtonClick : MonoBehaviour
 			{
 				if(allTransform.name.StartsWith("b_GameQuiz-"+i_index.ToString()))
 				{
-					allTransform.GetComponent<UnityEngine.UI.Image>().color = new Color(200, 200, 200, 0.65f);
+					allTransform.GetComponent<UnityEngine.UI.Image>().color = new Color(200/255f, 200/255f, 200/255f, 0.65f);
 					allTransform.GetComponent<UnityEngine.UI.Selectable>().interactable = false;
 				}
 			}

@@ -335,7 +335,7 @@ public class TimerGameScene : MonoBehaviour {
 			}else if(t.name.IndexOf("b_reiniciar")!=-1){
 				//Deshabilitar este botón sólo si alcanza el puntaje mínimo para ganar.
 				if(MenuScene.scoreNum>=_minScoreToWin){
-					t.GetComponent<Image>().color = new Color(200f,200f,200f,0.65f);
+					t.GetComponent<Image>().color = new Color(200f/255f,200f/255f,200f/255f,0.65f);
 					t.GetComponent<Selectable>().interactable=false;
 				}
 			}

@@ -117,7 +117,7 @@ public class TimerGameScene : MonoBehaviour {
 		MenuScene.isGameOver = false;
 		IsGameOver = false;
 		overSceneLoaded = false;
-		MenuScene.modeNum = 4;
+		MenuScene.modeNum = Levels.TimerMode;
 		
 		// One flag per hole. Index 0–6 matches the last digit of the "n<type><hole>" object names.
 		isHoleTaken = new bool[7];

@@ -252,7 +252,7 @@ public class GameScene : MonoBehaviour {
                         //HEMOS GANADO! 50 PUNTOS A "totalCoins" -> MOSTRAR MENSAJE DE FELICIDADES
 
                         //GUARDAR LOS 50 PUNTOS EN TOTALCOINS
-                        int totalCoins = (int)(float.Parse(PlayerPrefsManager.getPlayerPrefs("totalCoins")));
+                        int totalCoins = (int)float.Parse(PlayerPrefsManager.getPlayerPrefs("totalCoins"));
                         int sumaCoins = totalCoins + 50;
                         PlayerPrefsManager.setPlayerPrefs("totalCoins", sumaCoins.ToString());
 

@@ -44,7 +44,7 @@ public class OpenProfile : MonoBehaviour {
 				t.GetComponent<Text>().text = percentValue.ToString("P0");
 					
 			}else if(t.name.IndexOf("t_profile-total-dinero-numero")!=-1){
-				int total = (int)(float.Parse(PlayerPrefsManager.getPlayerPrefs("totalCoins")));
+				int total = (int)float.Parse(PlayerPrefsManager.getPlayerPrefs("totalCoins"));
 				// The value is truncated, then padded to at least three digits: 50.9 becomes "050"
 				// and 1200 stays "1200".
 				t.GetComponent<Text>().text = total.ToString("D3");

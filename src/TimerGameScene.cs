@@ -195,7 +195,7 @@ public class TimerGameScene : MonoBehaviour {
 		if(Input.touchCount == 1) {
 			Touch myTouch = Input.touches[0];
 			if(myTouch.phase == TouchPhase.Began) {
-				Vector3 mPos = (Vector3) myTouch.position;
+				Vector3 mPos = myTouch.position;
 				mPos.z = 10f;
 				Vector3 wPos = Camera.main.ScreenToWorldPoint(mPos);
 				Vector2 pos = new Vector2(wPos.x + 0.3f, wPos.y);
@@ -320,7 +320,7 @@ public class TimerGameScene : MonoBehaviour {
 						text.text = "50";
 						// The stored value is parsed as a float and truncated, so "120.7" becomes
 						// 120. float.Parse throws on empty or non-numeric text.
-						int totalCoins = ((int)(float.Parse(PlayerPrefsManager.getPlayerPrefs("totalCoins"))));
+						int totalCoins = (int)float.Parse(PlayerPrefsManager.getPlayerPrefs("totalCoins"));
 						int newCoins = totalCoins+50;
 						PlayerPrefsManager.setPlayerPrefs("totalCoins", newCoins.ToString());
 						// With GameIndex "3" the key is "game3B". OpenProfile counts this key as
